@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GarleLin
+{
+	/// <summary>
+	/// Holds no behaviour.
+	/// </summary>
+	public class InventoryView : MonoBehaviour {
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GridReorganizer : MonoBehaviour {
+
+	public GridLayoutGroup grid;
+	public float widthValue;
+	public float heightValue;
+	public float offset;
+	public int columnCount;
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+	public void AdjustGrid() {
+		grid.cellSize = new Vector2(widthValue, heightValue);
+
+		RectTransform gridRT = grid.GetComponent<RectTransform>();
+		// get total height
+		float totalHeight = heightValue * (((float)(grid.transform.childCount) / (float)columnCount));
+		// Spacing is added once per child less one, not per row gap.
+		totalHeight += (grid.transform.childCount - 1) * grid.spacing.y + grid.padding.top + grid.padding.bottom + offset;
+
+		gridRT.sizeDelta = new Vector2(gridRT.sizeDelta.x, totalHeight);
+	}
+}
