@@ -96,6 +96,7 @@ public class WorldVariableLink : MonoBehaviour
 
 	private void OnEnable()
 	{
+		StartCoroutine(WaitThenAddListeners());
 	}
 
 	/// <summary>
