@@ -23,9 +23,10 @@ public class GridReorganizer : MonoBehaviour {
 
 		RectTransform gridRT = grid.GetComponent<RectTransform>();
 		// get total height
-		float totalHeight = heightValue * (((float)(grid.transform.childCount) / (float)columnCount));
-		// Spacing is added once per child less one, not per row gap.
-		totalHeight += (grid.transform.childCount - 1) * grid.spacing.y + grid.padding.top + grid.padding.bottom + offset;
+		float rows = (float)(grid.transform.childCount) / (float)columnCount;
+		float totalHeight = heightValue * rows;
+		// Spacing is added once per gap between rows.
+		totalHeight += (rows - 1) * grid.spacing.y + grid.padding.top + grid.padding.bottom + offset;
 
 		gridRT.sizeDelta = new Vector2(gridRT.sizeDelta.x, totalHeight);
 	}

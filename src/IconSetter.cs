@@ -13,6 +13,14 @@ public class IconSetter : MonoBehaviour
     public string priceFsmString;
     public string reddenFsmBool;
 
+    private Color priceColor;
+
+    private void Awake()
+    {
+        // The colour the price text has in the scene, given back once funds suffice.
+        priceColor = priceText.color;
+    }
+
     private void OnEnable()
     {
         if(shopLink == null)
@@ -39,10 +47,13 @@ public class IconSetter : MonoBehaviour
             Debug.Log("changing price");
             priceText.text = shopLink.shopFsm.FsmVariables.FindFsmString(priceFsmString).Value;
             bool isInsuff = shopLink.shopFsm.FsmVariables.FindFsmBool(reddenFsmBool).Value;
-            // Only sets the short-funds colour; the normal colour is never restored.
             if(isInsuff)
             {
                 priceText.color = shopLink.insuffFundsColor;
+            }
+            else
+            {
+                priceText.color = priceColor;
             }
         }
     }

@@ -78,9 +78,8 @@ namespace GarleLin
             string intValue = Regex.Replace(text, @"\D", string.Empty);
 
             int value = int.Parse(intValue);
-            // Uses lowercase "coins", while WorldVariableLink stores funds under "Coins".
-            int current = DBManager.GetFunds("coins");
-            DBManager.SetFunds("coins", current + value);
+            int current = DBManager.GetFunds("Coins");
+            DBManager.SetFunds("Coins", current + value);
 
             ShowMessage(string.Format(successMessageFormat, value.ToString()));
         }
@@ -104,8 +103,7 @@ namespace GarleLin
 
         private void ShowError(string text)
         {
-            // Uses the success notification's name with an "ERROR" title.
-            DoozyUI.UIManager.ShowNotification(successNotificationName, -1, false, "ERROR", text, null,
+            DoozyUI.UIManager.ShowNotification(failedNotificationName, -1, false, "ERROR", text, null,
             new string[1] { "Ok" },
             new UnityAction[1] { () => { } },
             null);

@@ -36,17 +36,12 @@ namespace GarleLin
 		}
 		
 		/// <summary>
-		/// Focusing the same product twice in a row is dropped before the isRefocus check, so both
-		/// branches end up invoking only for a new id.
+		/// With isRefocus, focusing the same product again is relayed again; without it, only a
+		/// new id is relayed.
 		/// </summary>
 		private void OnItemFocusedMessageReceived(IMessage message)
 		{
 			string productId = (string)message.Data;
-
-			if (lastProductId == productId)
-			{
-				return;
-			}
 
 			if (isRefocus)
 			{

@@ -29,11 +29,13 @@ namespace GarleLin
 		}
 
 		/// <summary>
-		/// Only records the id; the buy itself happens in Purchase().
+		/// Records the id, then buys it through Purchase().
 		/// </summary>
 		public void Purchase(string productId)
 		{
 			this.productId = productId;
+
+			Purchase();
 		}
 
 		void OnEnable()

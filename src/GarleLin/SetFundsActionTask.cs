@@ -19,7 +19,7 @@ namespace GarleLin
 		protected override void OnExecute ()
 		{
 			DBManager.SetFunds (currency.value, WorldVariableTracker.GetWorldVariable (worldVariableName.value).CurrentIntValue);
-			Debug.Log (DBManager.GetFunds ("coins") + " coins");
+			Debug.Log (DBManager.GetFunds ("Coins") + " coins");
 			this.EndAction (true);
 		}
 	}
