@@ -315,7 +315,7 @@ namespace UnityEngine
 			foreach (GameObject gameObject in objects.ToList())
 			{
 				gameObject.SetActive(false);
-				gameObject.components.ForEach(c => Call(c, "OnDestroy"));
+				gameObject.components.Where(c => c.awoken).ToList().ForEach(c => Call(c, "OnDestroy"));
 			}
 			objects.Clear();
 			pendingStarts.Clear();
