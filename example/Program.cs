@@ -126,7 +126,9 @@ void Show(string step)
 	UIElement shown = buttonElements.FirstOrDefault(e => e.isVisible);
 	Console.WriteLine("> " + step);
 	Console.WriteLine(">   preview: " + nameText.text + " | " + descriptionText.text + " | " + priceText.text + " | button: " + shown?.elementName);
-	Console.WriteLine(">   funds: " + DBManager.GetFunds("Coins") + " Coins, " + DBManager.GetFunds("Gems") + " Gems | inventory: " + InventoryMaintainer.Instance.Export());
+	Console.WriteLine(">   funds: " + DBManager.GetFunds("Coins") + " Coins, " + DBManager.GetFunds("Gems") + " Gems");
+	// Export writes the inventory's JSON to the log itself.
+	InventoryMaintainer.Instance.Export();
 }
 
 static GameObject Inactive(string name)
