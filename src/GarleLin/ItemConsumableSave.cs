@@ -29,7 +29,7 @@ namespace GarleLin
 			IAPManager.purchaseSucceededEvent -= HandleSuccessfulPurchase;
 		}
 		
-		void OnDestory()
+		void OnDestroy()
 		{
 			IAPManager.purchaseSucceededEvent -= HandleSuccessfulPurchase;
 		}
