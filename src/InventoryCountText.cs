@@ -51,20 +51,20 @@ public class InventoryCountText : MonoBehaviour
     public void UpdateValues(IMessage message)
     {
         // Expects "id|change|count"; fewer than three fields or non-numbers throw.
-        string itemIdChangedValuePlusOne = (string)message.Data;
-        Debug.Log("UpdateValues 0: " + itemIdChangedValuePlusOne);
-        string[] givenValues = itemIdChangedValuePlusOne.Split('|');
+        string itemIdChangedValueCount = (string)message.Data;
+        Debug.Log("UpdateValues 0: " + itemIdChangedValueCount);
+        string[] givenValues = itemIdChangedValueCount.Split('|');
         string varString = givenValues[0];
         int changedValue = int.Parse(givenValues[1]);
-        int plusValue = int.Parse(givenValues[2]);
+        int countValue = int.Parse(givenValues[2]);
 
         if (onUpdated != null)
         {
-            onUpdated.Invoke(changedValue, plusValue);
+            onUpdated.Invoke(changedValue, countValue);
         }
 
-        Debug.Log("UpdateValues: " + plusValue);
+        Debug.Log("UpdateValues: " + countValue);
         // Shows the third field, the count, not the change.
-        UpdateText(varString, plusValue);
+        UpdateText(varString, countValue);
     }
 }

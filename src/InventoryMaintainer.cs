@@ -325,16 +325,16 @@ public class InventoryMaintainer
 
 		// Funds are then overwritten from the world variables, replacing whatever the re-purchases
 		// left.
-		InGameWorldVariable worldVariable1 = WorldVariableTracker.GetWorldVariable("Gems");
-		if (worldVariable1 != null)
+		InGameWorldVariable gemsVariable = WorldVariableTracker.GetWorldVariable("Gems");
+		if (gemsVariable != null)
 		{
-			DBManager.SetFunds("Gems", worldVariable1.CurrentIntValue);
+			DBManager.SetFunds("Gems", gemsVariable.CurrentIntValue);
 		}
 		
-		InGameWorldVariable worldVariable2 = WorldVariableTracker.GetWorldVariable("Coins");
-		if (worldVariable2 != null)
+		InGameWorldVariable coinsVariable = WorldVariableTracker.GetWorldVariable("Coins");
+		if (coinsVariable != null)
 		{
-			DBManager.SetFunds("Coins", worldVariable2.CurrentIntValue);
+			DBManager.SetFunds("Coins", coinsVariable.CurrentIntValue);
 		}
 	}
 

@@ -64,8 +64,8 @@ namespace GarleLin
         protected List<UIElement> GetElementList(Transform parent)
         {
             List<UIElement> elements = new List<UIElement>();
-            int rows = parent.childCount;
-            for (int j = 0; j < rows; j++)
+            int childCount = parent.childCount;
+            for (int j = 0; j < childCount; j++)
             {
                 // Takes the first UIElement under each child; a child without one adds null.
                 elements.Add(parent.GetChild(j).GetComponentInChildren<UIElement>());
