@@ -23,7 +23,7 @@ public class GridReorganizer : MonoBehaviour {
 
 		RectTransform gridRT = grid.GetComponent<RectTransform>();
 		// get total height
-		float rows = (float)(grid.transform.childCount) / (float)columnCount;
+		float rows = grid.transform.childCount / (float)columnCount;
 		float totalHeight = heightValue * rows;
 		// Spacing is added once per gap between rows.
 		totalHeight += (rows - 1) * grid.spacing.y + grid.padding.top + grid.padding.bottom + offset;

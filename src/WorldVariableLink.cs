@@ -208,7 +208,7 @@ public class WorldVariableLink : MonoBehaviour
 			}
 			else
 			{
-				listedIntVar.SetIntValueIfAllowed((listedIntVar.CurrentIntValue + int.Parse(itemValue[1])));
+				listedIntVar.SetIntValueIfAllowed(listedIntVar.CurrentIntValue + int.Parse(itemValue[1]));
 			}
 		}
 	}

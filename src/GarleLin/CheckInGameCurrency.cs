@@ -67,7 +67,7 @@ namespace GarleLin
 						{
 							//display gem purchase
 
-							if (val.amount <= userCoins + (userGems) * conversionFactor.Value)
+							if (val.amount <= userCoins + userGems * conversionFactor.Value)
 							{
 								int resultingCoins = userCoins - val.amount;
 

@@ -74,7 +74,7 @@ namespace GarleLin
 
         protected string GetAmountString(IAPCurrency currency)
         {
-            string color = (IsInsufficient(currency)) ? ColorUtility.ToHtmlStringRGB(insufficientColor) : ColorUtility.ToHtmlStringRGB(normalColor);
+            string color = IsInsufficient(currency) ? ColorUtility.ToHtmlStringRGB(insufficientColor) : ColorUtility.ToHtmlStringRGB(normalColor);
             return "<color=#" + color + ">" + currency.amount.ToString() + "</color>";
         }
 

@@ -13,8 +13,7 @@ namespace GarleLin
         [SerializeField]
         private string successNotificationName;
         [SerializeField]
-        private string failedNotificationName
-            ;
+        private string failedNotificationName;
         [SerializeField]
         private string successMessageTitle;
         [SerializeField]
@@ -72,7 +71,6 @@ namespace GarleLin
             }
 
             string text = iap.description;
-            string stringValue = Regex.Replace(text, @"\d", string.Empty);
             // Keeps every digit of the description as one number: "1000 coins" gives 1000, and a
             // description with no digits makes int.Parse throw.
             string intValue = Regex.Replace(text, @"\D", string.Empty);

@@ -54,7 +54,7 @@ namespace GarleLin
 
 						// Surplus from rounding up stays with the player, for example 3 gems add
 						// 30 coins to cover 25.
-						userCoins = userCoins + ((convGem) * conversionFactor.Value);
+						userCoins = userCoins + convGem * conversionFactor.Value;
 
 						DBManager.SetFunds("Coins", userCoins);
 						DBManager.SetFunds("Gems", userGems);
